@@ -142,7 +142,16 @@ public class BattlePanel : MonoBehaviour {
     }
 
     void OnUseSpecail(int index) {
-
+        // 大招 index 花 (index + 1) * 10 能量，对每只怪造成 (index + 1) * 100 伤害
+        int cost = (index + 1) * 10;
+        if (GameManager.Instance().energyNum < cost) {
+            Warring("能量不足");
+            return;
+        }
+        GameManager.Instance().energyNum -= cost;
+        foreach (Monster mon in new List<Monster>(MonsterCommand.Instance().monsterList)) {
+            mon.OnHurt((index + 1) * 100);
+        }
     }
     int curSpeed = 1;
     void OnSetSpeed() {

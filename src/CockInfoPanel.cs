@@ -60,7 +60,7 @@ public class CockInfoPanel : MonoBehaviour
     {
         Debug.LogError("UpdateByCoin  " + i);
         int cost = ScenceManager.Instance().curCockList[i].GetUpdateCost();
-        GameManager.Instance().coinNum += cost;
+        GameManager.Instance().coinNum -= cost;
         ScenceManager.Instance().curCockList[i].UpdataLevel(1);
         FlashData();
     }

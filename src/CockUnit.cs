@@ -14,7 +14,7 @@ public class CockUnit : MonoBehaviour {
     void UpdateByCoin()
     {
         int cost = ScenceManager.Instance().curCockList[index].GetUpdateCost();
-        GameManager.Instance().coinNum += cost;
+        GameManager.Instance().coinNum -= cost;
         ScenceManager.Instance().curCockList[index].UpdataLevel(1);
         CockInfoPanel.Instance().FlashData();
     }

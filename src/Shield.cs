@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class Shield : MonoBehaviour {
+    public bool isBreak;
+}

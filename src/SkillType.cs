@@ -1,0 +1,9 @@
+public enum SkillType {
+    attack,
+    speed,
+    interval,
+    cross,
+    shotNum,
+    range,
+    criptRate,
+}
