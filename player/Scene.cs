@@ -74,21 +74,17 @@ public static class Scene
         }
 
         BattlePanel battle = Panel<BattlePanel>();
-        battle.pauseBut.transform.parent = battle.transform;
-        battle.pauseBut.gameObject.AddComponent<UISprite>();
+        Move(battle.transform, battle.pauseBut, battle.pauseWin.transform);
         Add<UISprite>("pauseIcon", battle.pauseBut.transform);
-        battle.pauseWin.transform.parent = battle.transform;
         battle.pauseWin.SetActive(false);
-        battle.pauseAdCoinNum.transform.parent = battle.pauseWin.transform;
+        Move(battle.pauseWin.transform, battle.pauseAdCoinNum);
         PauseWin pause = battle.pauseWin.AddComponent<PauseWin>();
         Wire(pause);
         foreach (SkillType type in System.Enum.GetValues(typeof(SkillType))) {
             pause.skillUnits.Add(Unit<ShowSkillUnit>("used_" + type, battle.pauseWin));
         }
         Add<UILabel>("Label", battle.speedBut.transform).text = "×1";
-        foreach (UIButton but in new[] { battle.addTenWave, battle.addMillionCoin, battle.addLevel }) {
-            but.transform.parent = battle.testG.transform;
-        }
+        Move(battle.testG.transform, battle.addTenWave, battle.addMillionCoin, battle.addLevel);
 
         CockInfoPanel info = Panel<CockInfoPanel>();
         for (int i = 0; i < 3; i++) {
@@ -100,7 +96,11 @@ public static class Scene
 
         ClearingPanel clearing = Panel<ClearingPanel>();
         clearing.nextBut.gameObject.AddComponent<BoxCollider>();
-        clearing.nextBut.gameObject.AddComponent<UISprite>();
+        Move(clearing.winG.transform, clearing.gameInfoG, clearing.unLockWeaponG, clearing.unLockSkillG, clearing.nextBut, clearing.playAgainA);
+        Move(clearing.failG.transform, clearing.playAgainB, clearing.playContinueByAD, clearing.lastNumLabel, clearing.addChickenBut, clearing.supriseTip);
+        Move(clearing.gameInfoG.transform, clearing.totalCoinNum, clearing.killMonNum, clearing.bullentNum);
+        Move(clearing.unLockWeaponG.transform, clearing.weaponIcon);
+        Move(clearing.unLockSkillG.transform, clearing.skillIcon, clearing.skillContent);
         clearing.addChicekenWin.gameObject.SetActive(false);
         Panel<ExitPanel>();
     }
@@ -112,7 +112,16 @@ public static class Scene
     static Component Add(System.Type type, string name, Transform parent) {
         GameObject go = new GameObject(name);
         go.transform.parent = parent;
+        if (type == typeof(UIButton)) {
+            go.AddComponent<UISprite>();
+        }
         return type == typeof(Transform) ? go.transform : go.AddComponent(type);
+    }
+
+    static void Move(Transform to, params Component[] widgets) {
+        foreach (Component widget in widgets) {
+            widget.transform.parent = to;
+        }
     }
 
     // A prefab is an inactive object: its copies are made active.
