@@ -1,6 +1,7 @@
 // The start: builds the scene, shows the start panel, then takes a player's typed commands, one a
 // line, and runs a frame after each (see README).
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Reflection;
@@ -46,7 +47,8 @@ public static class Player
 
     static float Number(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
 
-    // PATH: object names joined by /, each a name that stands, in order, above the last.
+    // PATH: object names joined by /, each a name that stands, in order, above the last; where
+    // several objects fit, the one nearest the root.
     public static GameObject Find(string path) {
         string[] names = path.Split('/');
         var found = Engine.Objects.Where(o => {
@@ -56,7 +58,7 @@ public static class Player
                 if (t.gameObject.name == names[i]) i--;
             }
             return i < 0;
-        }).ToList();
+        }).GroupBy(o => PathOf(o.transform).Length).OrderBy(g => g.Key).FirstOrDefault()?.ToList() ?? new List<GameObject>();
         if (found.Count != 1) throw new ArgumentException(found.Count == 0 ? "no object " + path : path + " names " + found.Count + " objects");
         return found[0];
     }
