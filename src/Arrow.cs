@@ -9,10 +9,10 @@ public class Arrow : Bullet
     {
         // The bonus shrinks as level rises: level 0 adds 30, level 29 adds 1, level 30 or above
         // adds nothing.
-        int maxLevel = 30 - level;
+        int bonus = 30 - level;
         if (level < 30)
         {
-            data.attack += (1 * (maxLevel));
+            data.attack += bonus;
         }
     }
 
@@ -112,10 +112,10 @@ public class Arrow : Bullet
                     transform.localPosition += new Vector3(1, 0, 0);
                 }
 
-                Vector3 tempPositoin = transform.position;
+                Vector3 tempPosition = transform.position;
                 // Fixes depth at z 0.1 while keeping x and y.
-                tempPositoin.z = 0.1f;
-                transform.position = tempPositoin;
+                tempPosition.z = 0.1f;
+                transform.position = tempPosition;
 
                 transform.localEulerAngles += new Vector3(1, 0, 0) * Random.Range(-25, 25);
                 rig.isKinematic = true;
