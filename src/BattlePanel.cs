@@ -75,7 +75,7 @@ public class BattlePanel : MonoBehaviour {
         });
         EventDelegate.Add(pauseBut.onClick, delegate ()
         {
-            OnPuse();
+            OnPause();
         });
         EventDelegate.Add(addTenWave.onClick, delegate ()
         {
@@ -165,7 +165,7 @@ public class BattlePanel : MonoBehaviour {
         speedBut.transform.Find("Label").GetComponent<UILabel>().text = "×" + curSpeed;
     }
 
-    void OnPuse() {
+    void OnPause() {
         curPauseState = !curPauseState;
         pauseBut.GetComponent<UISprite>().color = curPauseState ? Color.white : Color.green;
         // Show(false) blurs the camera and sets timeScale to 0 while paused.
@@ -228,12 +228,12 @@ public class BattlePanel : MonoBehaviour {
 
 
     public GameObject pointPrefab;
-    int prefrount;
+    int lastGuiFrame;
     public Vector3 forceTagetPos; // 强制目标位置
-    Tween t;
-    Tween a;
+    Tween riseTween;
+    Tween fadeTween;
     void OnGUI() {
-        prefrount = Time.frameCount;
+        lastGuiFrame = Time.frameCount;
         // Taps on NGUI widgets are ignored, as are all taps until setIsOver is true.
         if (!UICamera.isOverUI && GameManager.Instance().setIsOver) {
             // OnGUI can run several times per frame, and the button-up state holds for the whole
@@ -255,7 +255,7 @@ public class BattlePanel : MonoBehaviour {
     /// The tapped monster is destroyed, and its last position becomes every shooter's forced
     /// target.
     /// </summary>
-    void SetCockTareget(Monster hitMon) {
+    void SetCockTarget(Monster hitMon) {
         forceTagetPos = hitMon.transform.position;
         Destroy(hitMon.gameObject);
         for (int i = 0; i < ScenceManager.Instance().curCockList.Count; i++) {
@@ -266,22 +266,22 @@ public class BattlePanel : MonoBehaviour {
     public void Warring(string str) {
         // Stops any running warning so a new one restarts from the beginning instead of fighting
         // the old tweens.
-        t.Kill();
-        a.Kill();
+        riseTween.Kill();
+        fadeTween.Kill();
         warringLabel.text = str;
         warringLabel.gameObject.SetActive(true);
         warringLabel.transform.localPosition = Vector3.up * 100;
         warringLabel.color = Color.black;
         // After a 1 s hold, the label rises from y 100 to 500 over 1.5 s and hides on completion.
         // The fade below runs in parallel with the same timing.
-        t = DOTween.To(() => { return warringLabel.transform.localPosition; },
-        (x) => { warringLabel.transform.localPosition = x; }, Vector3.up * 500, 1.5f).SetDelay(1).OnComplete(HIdeWarrring); 
+        riseTween = DOTween.To(() => { return warringLabel.transform.localPosition; },
+        (x) => { warringLabel.transform.localPosition = x; }, Vector3.up * 500, 1.5f).SetDelay(1).OnComplete(HideWarring); 
 
-        a = DOTween.To(() => { return warringLabel.color; },
+        fadeTween = DOTween.To(() => { return warringLabel.color; },
         (x) => { warringLabel.color = x; }, new Color(0, 0, 0, 0),1.5f).SetDelay(1); 
     }
 
-    void HIdeWarrring() {
+    void HideWarring() {
         warringLabel.gameObject.SetActive(false);
     }
 
