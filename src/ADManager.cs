@@ -17,7 +17,7 @@ public class ADManager {
         RewardedVideo.Show(delegate (bool success)
         {
             if (num <= 1) {
-                CockInfoPanel.Instance().OnRewardsdForAD(success);
+                CockInfoPanel.Instance().OnRewardedForAD(success);
             } else if (success) {
                 GameManager.Instance().coinNum += num;
             }

@@ -164,7 +164,7 @@ public class ClearingPanel : MonoBehaviour {
         failG.gameObject.SetActive(!win);
         // Measured on the wall clock, so the time includes pauses and ignores timeScale.
         double s = (System.DateTime.Now - GameManager.Instance().starTime).TotalSeconds;
-        useTime.text = TimeDispley((int)s, "Chinese", 0);
+        useTime.text = TimeDisplay((int)s, "Chinese", 0);
         BattlePanel.Instance().Show(false);
         // Must follow Show(false), which sets timeScale to 0. Otherwise Time.time would freeze and
         // showNextBut would never finish.
@@ -314,8 +314,8 @@ public class ClearingPanel : MonoBehaviour {
     /// Type 0 uses unit words and drops zero parts: 3725 gives "1时02分05秒", 3600 gives "1时", 0 gives
     /// "0秒". With any days, seconds are not shown.
     /// </summary>
-    string TimeDispley(int time, string localLanguage = "English", int type = 0) {
-        string diplayTime;
+    string TimeDisplay(int time, string localLanguage = "English", int type = 0) {
+        string displayTime;
         string unitday;
         string unithour;
         string unitmin;
@@ -422,14 +422,14 @@ public class ClearingPanel : MonoBehaviour {
 
         if (day == 0) {
             if (hour == 0) {
-                diplayTime = minute1 + second1;
+                displayTime = minute1 + second1;
             } else {
-                diplayTime = hour1 + minute1 + second1;
+                displayTime = hour1 + minute1 + second1;
             }
         } else {
-            diplayTime = day1 + unitday + hour1 + minute1;
+            displayTime = day1 + unitday + hour1 + minute1;
         }
-        return diplayTime;
+        return displayTime;
     }
 
     [ContextMenu("清理")]

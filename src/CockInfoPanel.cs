@@ -122,7 +122,7 @@ public class CockInfoPanel : MonoBehaviour
     /// ClearingPanel instead. The unit is cleared in every case, so a later reward is not sent to
     /// an old unit.
     /// </summary>
-    public void OnRewardsdForAD(bool success)
+    public void OnRewardedForAD(bool success)
     {
         if (curUnit != null)
         {

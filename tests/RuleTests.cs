@@ -106,7 +106,7 @@ public class RuleTests
     [InlineData(90061, "English", 0, "1dd01hr01min")]
     [InlineData(125, "Chinese", 1, "02:05")]
     public void ClearingPanelWritesTimes(int seconds, string language, int type, string shown) {
-        MethodInfo timeDispley = typeof(ClearingPanel).GetMethod("TimeDispley", BindingFlags.Instance | BindingFlags.NonPublic);
-        Assert.Equal(shown, timeDispley.Invoke(ClearingPanel.Instance(), new object[] { seconds, language, type }));
+        MethodInfo timeDisplay = typeof(ClearingPanel).GetMethod("TimeDisplay", BindingFlags.Instance | BindingFlags.NonPublic);
+        Assert.Equal(shown, timeDisplay.Invoke(ClearingPanel.Instance(), new object[] { seconds, language, type }));
     }
 }
