@@ -49,7 +49,7 @@ public class ClearingPanel : MonoBehaviour {
     void Start () {
         EventDelegate.Add(playAgainA.onClick, delegate ()
         {
-            OnPlayerAgain();
+            OnPlayAgain();
         });
         EventDelegate.Add(backBut.onClick, delegate ()
         {
@@ -62,7 +62,7 @@ public class ClearingPanel : MonoBehaviour {
         
         EventDelegate.Add(playAgainB.onClick, delegate ()
         {
-            OnPlayerAgain();
+            OnPlayAgain();
         });
         EventDelegate.Add(playContinueByAD.onClick, delegate ()
         {
@@ -79,7 +79,7 @@ public class ClearingPanel : MonoBehaviour {
         AddChickenNum ++;
     }
 
-    void OnPlayerAgain() {
+    void OnPlayAgain() {
         GameManager.Instance().ResetSavedData();
         SkillManager.Instance().ClearSaveData();
         SkillManager.Instance().InitSkillStore();
